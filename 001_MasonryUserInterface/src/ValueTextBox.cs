@@ -242,7 +242,7 @@ namespace Masonry.UserInterface
 
 		[Browsable(true)]
 		[Description("The fundamental units to use for the underlying Value")]
-		[DefaultValue(Dimension.LENGTH)]
+		[DefaultValue(Dimension.DISTANCE)]
 		public Dimension Dimension
 		{
 			get { return m_Value.Dimension; }
