@@ -246,7 +246,11 @@ namespace Masonry.UserInterface
 		public Dimension Dimension
 		{
 			get { return m_Value.Dimension; }
-			set { m_Value.Dimension = value; }
+			set
+			{
+				m_Value.Dimension = value;
+				RefreshFromValue();
+			}
 		}
 
 		public bool HasValidInput
@@ -271,7 +275,11 @@ namespace Masonry.UserInterface
 		public Scale Scale
 		{
 			get {return m_Value.InputScale;}
-			set {m_Value.InputScale = value;}
+			set
+			{
+				m_Value.InputScale = value;
+				RefreshFromValue();
+			}
 		}
 
 		public double MinValue

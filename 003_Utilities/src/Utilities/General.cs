@@ -264,6 +264,7 @@ namespace Utilities
 
             // Distribution must be set before direction.
             this.m_iDistribution = iDistribution;
+            this.m_iOrientation = iOrientation;
 
             // Direction must be set before location.
             this.SwitchLoadDirection();
@@ -275,7 +276,6 @@ namespace Utilities
             this.m_iType = iType;
 
             // Location of the distribution spot within the whole structure.
-            this.m_iOrientation = iOrientation;
             this.m_apntLocationOnAssemblage = new MVector[2] { new MVector(0, 0, 0), new MVector(0, 0, 0) };
             Coordinate s = this.LoadDirection;
             this.m_apntLocationOnAssemblage[i_start_index][s] = lenStartLocation.Val;	// Start.
@@ -472,7 +472,7 @@ namespace Utilities
                     s = Coordinate.Y_DIR;
                 }
                 // Else if the direction is true in z.
-                else if (Arithmetic.Equals(this.m_vctDirection.z, 1))
+                else if (Arithmetic.Equals(Math.Abs(this.m_vctDirection.z), 1))
                 {
                     s = Coordinate.Z_DIR;
                 }

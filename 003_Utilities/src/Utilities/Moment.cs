@@ -14,12 +14,12 @@ namespace Utilities
 		#endregion // Constructors / Destructor
 		#region Overloaded Arithmetic Operators
 
-		public static Moment operator +(Moment momValue1, Pressure momValue2)
+		public static Moment operator +(Moment momValue1, Moment momValue2)
 		{
 			return (Moment) ((Value) momValue1 + momValue2);
 		}
 
-		public static Moment operator -(Moment momValue1, Pressure momValue2)
+		public static Moment operator -(Moment momValue1, Moment momValue2)
 		{
 			return (Moment) ((Value) momValue1 - momValue2);
 		}
