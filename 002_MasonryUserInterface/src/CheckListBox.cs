@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Windows.Forms.VisualStyles;
 
 namespace Masonry.UserInterface
 {
@@ -122,6 +123,20 @@ namespace Masonry.UserInterface
 
     protected void CreateImageList()
     {
+      // one image per CheckListBoxState: unchecked, checked, indeterminate
+      CheckBoxState[] aeStates = { CheckBoxState.UncheckedNormal, CheckBoxState.CheckedNormal, CheckBoxState.MixedNormal };
+
+      m_ImageList = new ImageList();
+      m_ImageList.ImageSize = new Size( 16, 16);
+      foreach( CheckBoxState eState in aeStates)
+      {
+        Bitmap bmpState = new Bitmap( 16, 16);
+        Graphics gState = Graphics.FromImage( bmpState);
+        CheckBoxRenderer.DrawCheckBox( gState, new Point( 1, 1), eState);
+        gState.Dispose();
+        m_ImageList.Images.Add( bmpState);
+      }
+      StateImageList = m_ImageList;
     }
 
     protected override void Dispose( bool disposing)
