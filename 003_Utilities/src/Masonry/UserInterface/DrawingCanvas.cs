@@ -17,9 +17,41 @@ namespace Masonry.UserInterface
 
         #region public routines
 
+        /// <summary>
+        /// Prints the drawing on the default printer: the owner draws the layers onto the page on RedrawRequested.
+        /// </summary>
         public void PrintCanvas()
         {
-            
+            PrintDocument printDocument = new PrintDocument();
+            printDocument.DocumentName = DrawingTitle;
+            printDocument.PrintPage += new PrintPageEventHandler(PrintPage);
+            printDocument.Print();
+            printDocument.Dispose();
+        }
+
+        private void PrintPage(object sender, PrintPageEventArgs e)
+        {
+            try
+            {
+                SetPrintingMode(e.Graphics);
+                if (RedrawRequested != null)
+                    RedrawRequested(this, EventArgs.Empty);
+            }
+            finally
+            {
+                SetPrintingMode(null);
+            }
+        }
+
+        /// <summary>
+        /// Puts the canvas and its layers into printing mode with the given Graphics, or out of it with null.
+        /// </summary>
+        private void SetPrintingMode(System.Drawing.Graphics gPrintingGraphics)
+        {
+            m_bPrintingDrawing = (gPrintingGraphics != null);
+            m_gPrintingGraphics = gPrintingGraphics;
+            if (m_aGraphicsBufferLayers != null)
+                SetAllLayersToPrintingMode(m_aGraphicsBufferLayers.Length);
         }
 
         #region static memebers
@@ -83,6 +115,9 @@ namespace Masonry.UserInterface
             
             System.Drawing.Graphics g = Graphics.FromImage(m_BufferedImage);
             g.Clear(this.BackColor);
+
+            if (BeforeLayersCombined != null)
+                BeforeLayersCombined(this, EventArgs.Empty);
 
             foreach (GraphicsBuffer buf in m_aGraphicsBufferLayers)
             {
