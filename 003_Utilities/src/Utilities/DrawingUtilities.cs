@@ -78,7 +78,7 @@ namespace Utilities
 				{
 					try
 					{
-						m_BrickInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"\Textures\brick.bmp"));
+						m_BrickInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"/Textures/brick.bmp"));
 					}
 					catch (System.Exception) { }	// ignore missing texture
 				}
@@ -94,7 +94,7 @@ namespace Utilities
 				{
 					try
 					{
-						m_MortarInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"\Textures\mortar.bmp"));
+						m_MortarInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"/Textures/mortar.bmp"));
 					}
 					catch (System.Exception) { }	// ignore missing texture
 				}
@@ -109,7 +109,7 @@ namespace Utilities
 				{
 					try
 					{
-						m_GroutInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"\Textures\grout.bmp"));
+						m_GroutInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"/Textures/grout.bmp"));
 					}
 					catch (System.Exception) { }	// ignore missing texture
 				}
@@ -124,7 +124,7 @@ namespace Utilities
 				{
 					try
 					{
-						m_RedConcreteInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"\Textures\redConcrete.bmp"));
+						m_RedConcreteInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"/Textures/redConcrete.bmp"));
 					}
 					catch (System.Exception) { }	// ignore missing texture
 				}
@@ -139,7 +139,7 @@ namespace Utilities
 				{
 					try
 					{
-						m_SteelInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"\Textures\steel.bmp"));
+						m_SteelInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"/Textures/steel.bmp"));
 					}
 					catch (System.Exception) { }	// ignore missing texture
 				}
@@ -154,7 +154,7 @@ namespace Utilities
 				{
 					try
 					{
-						m_ConcreteInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"\Textures\concrete.bmp"));
+						m_ConcreteInMemory = new TextureBrush(Image.FromFile(Application.StartupPath + @"/Textures/concrete.bmp"));
 					}
 					catch (System.Exception) { }	// ignore missing texture
 				}
