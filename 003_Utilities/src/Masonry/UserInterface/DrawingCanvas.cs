@@ -206,7 +206,6 @@ namespace Masonry.UserInterface
                 bitMap.Dispose();
                 bitMapTemp.Dispose();
                 GC.Collect();
-                GC.WaitForFullGCComplete();
                 bitMap = new Bitmap(width, height);
                 bitMapTemp = new Bitmap(width, height);
             }
