@@ -19,7 +19,7 @@ namespace Masonry.Tests
 		private class EntryBox : ValueTextBox
 		{
 			public void PressEnter() { OnKeyDown(new KeyEventArgs(Keys.Return)); }
-			public bool Leave()
+			public bool LeaveBox()
 			{
 				CancelEventArgs e = new CancelEventArgs();
 				OnValidating(e);
@@ -94,12 +94,12 @@ namespace Masonry.Tests
 
 			box.Text = "abc";
 			box.KeepFocusOnError = true;
-			Assert.False(box.Leave());
+			Assert.False(box.LeaveBox());
 			Assert.Equal("abc", box.Text);
 
 			box.KeepFocusOnError = false;
 			box.RestorePreviousInput = true;
-			Assert.True(box.Leave());
+			Assert.True(box.LeaveBox());
 			Assert.Equal("1200.0", box.Text);
 			Assert.True(box.HasValidInput);
 			Assert.Equal(1200, box.Value.Val, 9);
@@ -117,7 +117,7 @@ namespace Masonry.Tests
 					Items.Add(sItem);
 			}
 
-			public CheckState Click(int iItem)
+			public CheckState ClickItem(int iItem)
 			{
 				CheckState eCurrent = Items[iItem].Checked ? CheckState.Checked : CheckState.Unchecked;
 				ItemCheckEventArgs e = new ItemCheckEventArgs(iItem, Items[iItem].Checked ? CheckState.Unchecked : CheckState.Checked, eCurrent);
@@ -136,15 +136,15 @@ namespace Masonry.Tests
 			Assert.False(list.IsEnabled(2));
 			Assert.True(list.IsEnabled(0));
 			Assert.False(list.IsEnabled(7));
-			Assert.Equal(CheckState.Unchecked, list.Click(2));
+			Assert.Equal(CheckState.Unchecked, list.ClickItem(2));
 
 			list.Items[0].Checked = true;
 			list.Items[1].Checked = true;
 			Assert.Equal(2, list.CheckedItemCount);
 			list.DisableUncheckLast = true;
-			Assert.Equal(CheckState.Unchecked, list.Click(1));
+			Assert.Equal(CheckState.Unchecked, list.ClickItem(1));
 			list.Items[1].Checked = false;
-			Assert.Equal(CheckState.Checked, list.Click(0));
+			Assert.Equal(CheckState.Checked, list.ClickItem(0));
 			Assert.Equal(1, list.CheckedItemCount);
 		}
 
