@@ -30,7 +30,7 @@ namespace Masonry.Tests
 			public ToolStripMenuItem m_mnuOutline = new ToolStripMenuItem("Outline") { Checked = true };
 			public ToolStrip m_Menu = new ToolStrip();
 			public int m_nRedraws = 0;
-			public bool m_bDrewOnPage = false;
+			public int m_nPageDraws = 0;
 
 			public Owner()
 			{
@@ -41,7 +41,8 @@ namespace Masonry.Tests
 					m_nRedraws++;
 					m_Canvas.InitializeGraphicBufferLayers<Layer>(2, m_Menu.Items);
 					Graphics g = m_Canvas.m_aGraphicsBufferLayers[(int)Layer.OUTLINE].Graphics;
-					m_bDrewOnPage = m_Canvas.m_bPrintingDrawing && g == m_Canvas.m_gPrintingGraphics;
+					if (m_Canvas.m_bPrintingDrawing && g == m_Canvas.m_gPrintingGraphics)
+						m_nPageDraws++;
 					g.FillRectangle(Brushes.Black, 10, 10, 20, 20);
 				};
 			}
@@ -90,10 +91,10 @@ namespace Masonry.Tests
 
 			owner.m_Canvas.PrintCanvas();
 
-			Assert.Equal(1, owner.m_nRedraws);
-			Assert.True(owner.m_bDrewOnPage);
+			Assert.Equal(1, owner.m_nPageDraws);
 			Assert.False(owner.m_Canvas.m_bPrintingDrawing);
 			Assert.Null(owner.m_Canvas.m_aGraphicsBufferLayers[0].m_gPrintingGraphics);
+			Assert.True(IsBlack(DrawingCanvas.m_BufferedImage.GetPixel(20, 20)));		// drawn for the screen again
 		}
 
 		[Fact]

@@ -27,6 +27,13 @@ namespace Masonry.UserInterface
             printDocument.PrintPage += new PrintPageEventHandler(PrintPage);
             printDocument.Print();
             printDocument.Dispose();
+
+            // the owner's drawing for the page cleared the layers: draw them for the screen again
+            if (RedrawRequested != null)
+            {
+                RedrawRequested(this, EventArgs.Empty);
+                RefreshDrawing();
+            }
         }
 
         private void PrintPage(object sender, PrintPageEventArgs e)
