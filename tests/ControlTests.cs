@@ -124,6 +124,8 @@ namespace Masonry.Tests
 				OnItemCheck(e);
 				return e.NewValue;
 			}
+
+			public void ClickList() { OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)); }
 		}
 
 		[Fact]
@@ -144,15 +146,23 @@ namespace Masonry.Tests
 			list.DisableUncheckLast = true;
 			Assert.Equal(CheckState.Unchecked, list.ClickItem(1));
 			list.Items[1].Checked = false;
+			CheckState eNotified = CheckState.Indeterminate;
+			list.ItemCheck += delegate(object sender, ItemCheckEventArgs e) { eNotified = e.NewValue; };
 			Assert.Equal(CheckState.Checked, list.ClickItem(0));
+			Assert.Equal(CheckState.Checked, eNotified);		// ItemCheck handlers see the state the list keeps
 			Assert.Equal(1, list.CheckedItemCount);
+			Assert.Equal(CheckState.Unchecked, list.ClickItem(2));		// a disabled item is not kept as the last one
 		}
 
 		[Fact]
 		public void CheckListBoxShowsTheIndeterminateStateOnlyWhenTristate()
 		{
-			CheckListBox list = new MaterialList();
+			MaterialList list = new MaterialList();
 			Assert.Equal(3, list.StateImageList.Images.Count);
+			int nClicks = 0;
+			list.MouseClick += delegate { nClicks++; };
+			list.ClickList();
+			Assert.Equal(1, nClicks);
 
 			list.SetCheckState(0, CheckState.Indeterminate);
 			Assert.Equal(0, list.Items[0].StateImageIndex);

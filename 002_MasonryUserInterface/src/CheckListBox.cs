@@ -48,8 +48,7 @@ namespace Masonry.UserInterface
       {
         evt.NewValue = CheckState.Unchecked;
       }
-
-      if( Tristate == false)
+      else if( Tristate == false)
       {
         if( (this.CheckedItemCount <= 1) &&
             this.DisableUncheckLast &&
@@ -67,6 +66,8 @@ namespace Masonry.UserInterface
           evt.NewValue = CheckState.Unchecked;
         }
       }
+
+      base.OnItemCheck( evt);
     }
 
     /// <summary>
@@ -126,8 +127,14 @@ namespace Masonry.UserInterface
       // one image per CheckListBoxState: unchecked, checked, indeterminate
       CheckBoxState[] aeStates = { CheckBoxState.UncheckedNormal, CheckBoxState.CheckedNormal, CheckBoxState.MixedNormal };
 
+      // the list that Tristate replaces goes; the new list copies each image once its handle exists, so the source bitmap goes too
+      if( m_ImageList != null)
+      {
+        m_ImageList.Dispose();
+      }
       m_ImageList = new ImageList();
       m_ImageList.ImageSize = new Size( 16, 16);
+      IntPtr hImageList = m_ImageList.Handle;
       foreach( CheckBoxState eState in aeStates)
       {
         Bitmap bmpState = new Bitmap( 16, 16);
@@ -135,6 +142,7 @@ namespace Masonry.UserInterface
         CheckBoxRenderer.DrawCheckBox( gState, new Point( 1, 1), eState);
         gState.Dispose();
         m_ImageList.Images.Add( bmpState);
+        bmpState.Dispose();
       }
       StateImageList = m_ImageList;
     }
@@ -234,6 +242,8 @@ namespace Masonry.UserInterface
 
     protected override void OnMouseClick( MouseEventArgs e)
     {
+      base.OnMouseClick( e);
+
       if( m_bTristate == false)
       {
         return;
