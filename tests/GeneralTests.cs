@@ -51,7 +51,9 @@ namespace Masonry.Tests
 			load.UpdateMagnitude();
 			Assert.Equal(6000, load.PointMagnitude.Val, 9);
 
+			load.Storey = 2;
 			Load clone = (Load)load.Clone();
+			Assert.Equal(2, clone.Storey);
 			clone.StartMagnitude.Val = 7;
 			clone.Name = "L2";
 			Assert.Equal(2, load.StartMagnitude.Val, 9);
@@ -99,6 +101,15 @@ namespace Masonry.Tests
 			Assert.True(axial.IsAxial);
 			Assert.Equal(Coordinate.X_DIR, axial.LoadDirection);
 			Assert.Equal(500, axial.Length.Val, 9);
+
+			axial.LoadDirection = Coordinate.Y_DIR;
+			Assert.Equal(Coordinate.Y_DIR, axial.LoadDirection);
+			load.LoadDirection = Coordinate.Z_DIR;
+			Assert.True(load.IsUplift);
+
+			Load empty = new Load();		// the default load runs along z
+			Assert.Equal(0, empty.StartLocation.Val, 9);
+			Assert.Equal(Coordinate.Z_DIR, ((Load)empty.Clone()).LoadDirection);
 		}
 
 		[Fact]

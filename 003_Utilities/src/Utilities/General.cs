@@ -235,6 +235,7 @@ namespace Utilities
         /// </summary>
         public Load()
         {
+            this.SwitchLoadDirection();
             this.m_apntLocationOnAssemblage = new MVector[2] { new MVector(0, 0, 0), new MVector(0, 0, 0) };
         }
         
@@ -482,17 +483,20 @@ namespace Utilities
             }
             set
             {
+                // A unit vector along the axis; a load along z keeps its uplift.
+                bool b_isUplift = this.IsUplift;
+                this.m_vctDirection = new MVector(0, 0, 0);
                 if (value == 0)
                 {
-                    this.m_vctDirection.x = (int)value;
+                    this.m_vctDirection.x = 1;
                 }
                 else if (value == Coordinate.Y_DIR)
                 {
-                    this.m_vctDirection.y = (int)value;
+                    this.m_vctDirection.y = 1;
                 }
                 else if (value == Coordinate.Z_DIR)
                 {
-                    this.m_vctDirection.z = (int)value;
+                    this.m_vctDirection.z = b_isUplift ? -1 : 1;
                 }
             }
         }
@@ -806,6 +810,10 @@ namespace Utilities
                         this.m_vctDirection.z *= -1;
                     }
                 }
+                else if (this.IsUplift)
+                {
+                    this.m_vctDirection.z *= -1;
+                }
             }
         }
 
@@ -993,6 +1001,7 @@ namespace Utilities
             loa.m_iLoadCombination = this.m_iLoadCombination;
             loa.m_dProportionSustained = this.m_dProportionSustained;
             loa.m_lenBeamLength = this.m_lenBeamLength;
+            loa.m_nStorey = this.m_nStorey;
             return loa;
         }
 
