@@ -100,6 +100,18 @@ namespace Masonry.Tests
 		[Fact]
 		public void MaterialsHavePensAndBrushesWithAndWithoutTextures()
 		{
+			string sSteel = Application.StartupPath + "/Textures/steel.bmp";
+			System.IO.File.Move(sSteel, sSteel + ".away");
+			try
+			{
+				Assert.IsType<SolidBrush>(DrawingUtilities.GetBrush(DrawingUtilities.Material.STEEL));		// a missing texture gives the flat colour
+				Assert.NotNull(DrawingUtilities.GetPen(2, DrawingUtilities.Material.STEEL).Brush);
+			}
+			finally
+			{
+				System.IO.File.Move(sSteel + ".away", sSteel);
+			}
+
 			foreach (bool bTextures in new bool[] { true, false })
 			{
 				DrawingUtilities.bTexturesEnabled = bTextures;
@@ -150,6 +162,11 @@ namespace Masonry.Tests
 				Assert.True(rcText.Width > 0);
 				Assert.True(DarkPixels(bitmap, new Rectangle(101, 50, 40, 200)) > 100);
 				Assert.Equal(0, DarkPixels(bitmap, new Rectangle(0, 0, 95, 300)));
+
+				PointF ptfOrigin = new PointF(20, 100);
+				using (Graphics g = Graphics.FromImage(bitmap))
+					DrawingUtilities.InvertAxes(g, ref ptfOrigin);		// the origin follows the swapped axes
+				Assert.Equal(new PointF(100, 20), ptfOrigin);
 			}
 		}
 

@@ -203,7 +203,7 @@ namespace Utilities
 
 		// flips both coordinate pairs, so 27th is on top, 26th is on 
 		// bottom, north is on top, etc.
-		public static void InvertAxes(Graphics graphics, PointF ptfOrigin)
+		public static void InvertAxes(Graphics graphics, ref PointF ptfOrigin)
 		{
 			InvertAxes(graphics);
 			float fTemp = ptfOrigin.X;
@@ -229,18 +229,19 @@ namespace Utilities
 			{
 				switch (iMaterial)
 				{
+					// a texture that failed to load falls back to the flat colour
 					case Material.GROUT:
-						return m_Grout;
+						return m_Grout ?? Brushes.Gray;
 					case Material.MORTAR:
-						return m_Mortar;
+						return m_Mortar ?? Brushes.DarkGray;
 					case Material.CEMENT_BLOCK:
-						return m_Concrete;
+						return m_Concrete ?? Brushes.LightGray;
 					case Material.STEEL:
-						return m_Steel;
+						return m_Steel ?? Brushes.Orange;
 					case Material.BRICK:
-						return m_Brick;
+						return m_Brick ?? Brushes.DarkRed;
 					default:
-						return m_Concrete;
+						return m_Concrete ?? Brushes.LightGray;
 				}
 			}
 			else
@@ -258,7 +259,7 @@ namespace Utilities
 					case Material.BRICK:
 						return Brushes.DarkRed;
 					default:
-						return m_Concrete;
+						return Brushes.LightGray;
 				}
 			}
         }
@@ -272,7 +273,7 @@ namespace Utilities
 				case BrushType.OUTLINE:
 					return Brushes.Black;
 				case BrushType.RED_CONCRETE:
-					return m_RedConcrete;
+					return m_RedConcrete ?? Brushes.Red;
 				default:
 					return Brushes.Red;
 			}
