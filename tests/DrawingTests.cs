@@ -63,14 +63,20 @@ namespace Masonry.Tests
 			owner.m_Canvas.ZoomPercent = 150;				// raises RedrawRequested and refreshes
 			Assert.Equal(1, owner.m_nRedraws);
 			Assert.Equal(1, nCombined);
-			Assert.True(IsBlack(DrawingCanvas.m_BufferedImage.GetPixel(20, 20)));
-			Assert.False(IsBlack(DrawingCanvas.m_BufferedImage.GetPixel(50, 50)));
+			Assert.True(IsBlack(owner.m_Canvas.m_BufferedImage.GetPixel(20, 20)));
+			Assert.False(IsBlack(owner.m_Canvas.m_BufferedImage.GetPixel(50, 50)));
+
+			Owner other = new Owner();						// a second canvas, without the outline, leaves the first alone
+			other.m_mnuOutline.Checked = false;
+			other.m_Canvas.ZoomPercent = 150;
+			Assert.False(IsBlack(other.m_Canvas.m_BufferedImage.GetPixel(20, 20)));
+			Assert.True(IsBlack(owner.m_Canvas.m_BufferedImage.GetPixel(20, 20)));
 
 			owner.m_mnuOutline.Checked = false;				// the layer is switched off by its menu item
 			owner.m_Canvas.Zoom(-2);
 			Assert.Equal(100, owner.m_Canvas.ZoomPercent);
 			Assert.False(owner.m_Canvas.IsEnabled(Layer.OUTLINE));
-			Assert.False(IsBlack(DrawingCanvas.m_BufferedImage.GetPixel(20, 20)));
+			Assert.False(IsBlack(owner.m_Canvas.m_BufferedImage.GetPixel(20, 20)));
 
 			Assert.False(owner.m_Canvas.Zoom(-4));			// below the smallest zoom
 			Assert.False(owner.m_Canvas.IsValidZoom(2600));
@@ -94,7 +100,7 @@ namespace Masonry.Tests
 			Assert.Equal(1, owner.m_nPageDraws);
 			Assert.False(owner.m_Canvas.m_bPrintingDrawing);
 			Assert.Null(owner.m_Canvas.m_aGraphicsBufferLayers[0].m_gPrintingGraphics);
-			Assert.True(IsBlack(DrawingCanvas.m_BufferedImage.GetPixel(20, 20)));		// drawn for the screen again
+			Assert.True(IsBlack(owner.m_Canvas.m_BufferedImage.GetPixel(20, 20)));		// drawn for the screen again
 		}
 
 		[Fact]

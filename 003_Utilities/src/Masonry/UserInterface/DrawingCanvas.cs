@@ -25,8 +25,14 @@ namespace Masonry.UserInterface
             PrintDocument printDocument = new PrintDocument();
             printDocument.DocumentName = DrawingTitle;
             printDocument.PrintPage += new PrintPageEventHandler(PrintPage);
-            printDocument.Print();
-            printDocument.Dispose();
+            try
+            {
+                printDocument.Print();
+            }
+            finally
+            {
+                printDocument.Dispose();
+            }
 
             // the owner's drawing for the page cleared the layers: draw them for the screen again
             if (RedrawRequested != null)
@@ -95,6 +101,7 @@ namespace Masonry.UserInterface
             System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(clipBMP);
             g.FillRectangle(Brushes.White, 0, 0, clipBMP.Width, clipBMP.Height);
             g.CopyFromScreen(x, y, 0, 0, new System.Drawing.Size(clipBMP.Width, clipBMP.Height), CopyPixelOperation.SourceCopy);
+            g.Dispose();
             clipRectangle.X = x;
             clipRectangle.Y = y;
             clipRectangle.Width = width;
@@ -181,6 +188,8 @@ namespace Masonry.UserInterface
                     else
                     {
                         m_aGraphicsBufferLayers[index] = new GraphicsBuffer(layerString, size);
+                        if (m_BufferedImageTemp != null)
+                            m_aGraphicsBufferLayers[index].SetBitmap = m_BufferedImageTemp;
                     }
                 }
 
@@ -748,10 +757,10 @@ namespace Masonry.UserInterface
                 {
                     m_iZoomPercent = value;
 
+                    if (ZoomChanged != null)
+                        ZoomChanged(this, EventArgs.Empty);
                     if (RedrawRequested != null)
                     {
-                        if (ZoomChanged != null)
-                            ZoomChanged(this, EventArgs.Empty);
                         RedrawRequested(this, EventArgs.Empty);
                         RefreshDrawing();
                     }
@@ -809,8 +818,8 @@ namespace Masonry.UserInterface
         public bool m_bHybridBmpMode = true;                    //  mode 3 of bitmaps
         private bool m_bBufferRendered;
         private Size m_szLastDrawSize;
-        public static Bitmap m_BufferedImage;                  // original bitmap
-        public static Bitmap m_BufferedImageTemp;              // bitmap temp buffer
+        public Bitmap m_BufferedImage;                         // original bitmap
+        public Bitmap m_BufferedImageTemp;                     // bitmap temp buffer
         public GraphicsBuffer[] m_aGraphicsBufferLayers;        // array of layers that conform original image
         private bool m_bOnlyStoreOriginalImage = false;          // mode 2
 

@@ -12,7 +12,7 @@ namespace Masonry.UserInterface
 	public class GraphicsBuffer
     {
         private string m_sName = null;
-		private static Bitmap m_Bitmap;              
+		private Bitmap m_Bitmap;              
         private bool m_bEnabled;
 
         public bool m_bPrintingDrawing = false;
