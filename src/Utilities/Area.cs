@@ -38,7 +38,7 @@ namespace Utilities
 
 			for (int k = 0; k < m_aValue.Length; k++)
 			{
-				this.CopyValueFormat((int) k, clone.m_aValue[k]);
+				this.CopyValueFormat(k, clone.m_aValue[k]);
 			}
 
 			return clone;

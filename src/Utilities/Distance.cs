@@ -27,9 +27,7 @@ namespace Utilities
 		{
 			Area valueOut = new Area(0);
 
-			double _Val = (double) ((Value) value1 * (Value) value2);
-
-			valueOut.Val = valueOut.ConvertFromFundamentalUnits(_Val);
+			valueOut.Val = valueOut.ConvertFromFundamentalUnits((Value) value1 * (Value) value2);
 
 			return valueOut;
 		}
@@ -38,9 +36,7 @@ namespace Utilities
 		{
 			Distance valueOut = new Distance(0);
 
-			double _Val = (double) ((Value) value1 / (Value) value2);
-
-			valueOut.Val = valueOut.ConvertFromFundamentalUnits(_Val);
+			valueOut.Val = valueOut.ConvertFromFundamentalUnits((Value) value1 / (Value) value2);
 
 			return valueOut;
 		}
@@ -60,7 +56,7 @@ namespace Utilities
 
 			for (int k = 0; k < m_aValue.Length; k++)
 			{
-				this.CopyValueFormat((int) k, clone.m_aValue[k]);
+				this.CopyValueFormat(k, clone.m_aValue[k]);
 			}
 
 			return clone;

@@ -28,9 +28,7 @@ namespace Utilities
 		{
 			Moment valueOut = new Moment(0);
 			
-			double _Val = (double) ((Value) value1 * (Value) value2);
-
-			valueOut.Val = valueOut.ConvertFromFundamentalUnits(_Val);
+			valueOut.Val = valueOut.ConvertFromFundamentalUnits((Value) value1 * (Value) value2);
 
 			return valueOut;
 		}
@@ -39,9 +37,7 @@ namespace Utilities
 		{
 			Moment valueOut = new Moment(0);
 			
-			double _Val = (double) ((Value) value1 * (Value) value2);
-
-			valueOut.Val = valueOut.ConvertFromFundamentalUnits(_Val);
+			valueOut.Val = valueOut.ConvertFromFundamentalUnits((Value) value1 * (Value) value2);
 
 			return valueOut;
 		}
@@ -50,9 +46,7 @@ namespace Utilities
 		{
 			LineForce valueOut = new LineForce(0);
 			
-			double _Val = (double) ((Value) value1 / (Value) value2);
-
-			valueOut.Val = valueOut.ConvertFromFundamentalUnits(_Val);
+			valueOut.Val = valueOut.ConvertFromFundamentalUnits((Value) value1 / (Value) value2);
 
 			return valueOut;
 		}
@@ -61,9 +55,7 @@ namespace Utilities
 		{
 			Pressure valueOut = new Pressure(0);
 			
-			double _Val = (double) ((Value) value1 / (Value) value2);
-
-			valueOut.Val = valueOut.ConvertFromFundamentalUnits(_Val);
+			valueOut.Val = valueOut.ConvertFromFundamentalUnits((Value) value1 / (Value) value2);
 
 			return valueOut;
 		}
@@ -83,7 +75,7 @@ namespace Utilities
 
 			for (int k = 0; k < m_aValue.Length; k++)
 			{
-				this.CopyValueFormat((int) k, clone.m_aValue[k]);
+				this.CopyValueFormat(k, clone.m_aValue[k]);
 			}
 
 			return clone;

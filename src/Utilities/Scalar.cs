@@ -9,7 +9,7 @@ namespace Utilities
 
 		protected Scalar() {}
 
-		public Scalar(double dVal) : this(dVal, UnitSystem.METRIC, (int) 1, TruncationStyle.ONE_ZERO_AFTER_DECIMAL, RoundingStyle.ROUND_OFF) {}
+		public Scalar(double dVal) : this(dVal, UnitSystem.METRIC, 1, TruncationStyle.ONE_ZERO_AFTER_DECIMAL, RoundingStyle.ROUND_OFF) {}
 		public Scalar(double dVal, UnitSystem iUnitSystem, int nPrec, TruncationStyle iTruncStyle, RoundingStyle iRoundStyle) : base(dVal)
 		{
 			m_eDimension = Dimension.NOT_CONSIDERED;
@@ -42,7 +42,7 @@ namespace Utilities
 
 			for (int k = 0; k < m_aValue.Length; k++)
 			{
-				this.CopyValueFormat((int) k, clone.m_aValue[k]);
+				this.CopyValueFormat(k, clone.m_aValue[k]);
 			}
 
 			return clone;
