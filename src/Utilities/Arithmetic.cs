@@ -49,7 +49,7 @@ namespace Utilities
 		/// <returns>bool</returns>
 		public static bool IsZero ( double d )
 		{
-			return (Arithmetic.Close(d, 0.0, Arithmetic.TINY));
+			return (Arithmetic.Close(d, Arithmetic.ZERO, Arithmetic.TINY));
 		}
 
 		/// <summary>

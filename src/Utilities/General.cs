@@ -486,7 +486,7 @@ namespace Utilities
                 // A unit vector along the axis; a load along z keeps its uplift.
                 bool b_isUplift = this.IsUplift;
                 this.m_vctDirection = new MVector(0, 0, 0);
-                if (value == 0)
+                if (value == Coordinate.X_DIR)
                 {
                     this.m_vctDirection.x = 1;
                 }
@@ -938,7 +938,7 @@ namespace Utilities
         public void SetLocation(Value val, Extrema iExtrema)
         {
             Coordinate s = this.LoadDirection;
-            this.m_apntLocationOnAssemblage[(int)iExtrema][s] = (double)val;
+            this.m_apntLocationOnAssemblage[(int)iExtrema][s] = val;
         }
         #endregion
         /// <summary>
@@ -1477,14 +1477,12 @@ namespace Utilities
         /// <param name="en">The enumeration to select.</param>
         public static void SetComboBoxEnum(ComboBox cbx, Enum en)
         {
-            int counter = 0;
             foreach (EnumComboItem i_item in cbx.Items)
             {
                 if (i_item.EnumValue.Equals(en) == true)
                 {
                     cbx.SelectedItem = i_item;
                 }
-                counter++;
             }
         }
     }
