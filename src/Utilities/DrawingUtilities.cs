@@ -62,7 +62,7 @@ namespace Utilities
 
 		public const float HOOK_COMPRESSION_FACTOR = 5;
 		const float DIMESION_OFFSET_FROM_ASSEMBLAGE = 0.5f;
-		static float m_dOutlineThickness = 3;							// thickness of outline around blocks, in screen pixels
+		static float m_fOutlineThickness = 3;							// thickness of outline around blocks, in screen pixels
 		static float m_fDimensionThickness = 2;                         // thickness of arrows and lines in dimensions
 		const float ARROW_LENGTH = 0.3f;
 		const float ARROW_WIDTH = 0.3f;
@@ -187,18 +187,18 @@ namespace Utilities
 
 		public static Pen GetPen(PenType iType)
 		{
-			int fPenThickness = 3;
+			int iPenThickness = 3;
 			switch (iType)
 			{
 				case PenType.THICK_OUTLINE:
-					fPenThickness = 2 * 3;
+					iPenThickness = 2 * 3;
 					break;
 				default:
-					fPenThickness = 3;
+					iPenThickness = 3;
 					break;
 			}
 
-			return new Pen(Brushes.Black, fPenThickness);
+			return new Pen(Brushes.Black, iPenThickness);
 		}
 
 		// flips both coordinate pairs, so 27th is on top, 26th is on 
@@ -215,12 +215,8 @@ namespace Utilities
 		// bottom, north is on top, etc.
 		public static void InvertAxes(Graphics graphics)
 		{
-			float fDegrees = -90;
-			graphics.RotateTransform(fDegrees);
-
-			float x = -1;
-			float y = 1;
-			graphics.ScaleTransform(x, y);
+			graphics.RotateTransform(-DrawAngles.NINETY);
+			graphics.ScaleTransform(-1, 1);
 		}
 
 		public static Brush GetBrush(Material iMaterial)
@@ -295,18 +291,17 @@ namespace Utilities
 		{
 			RectangleF highlightArea = new RectangleF(inlineRectangle.Location, inlineRectangle.Size);
 
-			highlightArea.X += m_dOutlineThickness;
-         highlightArea.Y += m_dOutlineThickness;
-			highlightArea.Height -= m_dOutlineThickness * 2;
-			highlightArea.Width -= m_dOutlineThickness * 2;
+			highlightArea.X += m_fOutlineThickness;
+         highlightArea.Y += m_fOutlineThickness;
+			highlightArea.Height -= m_fOutlineThickness * 2;
+			highlightArea.Width -= m_fOutlineThickness * 2;
 
-			HighlightArea(ref graphics, highlightArea, m_dOutlineThickness, BrushType.OUTLINE);
+			HighlightArea(ref graphics, highlightArea, m_fOutlineThickness, BrushType.OUTLINE);
 		}
 
 		public static void HighlightArea(ref Graphics graphics, RectangleF highlightArea)
 		{
-			float fThickness = (float)MORTAR_THICKNESS;
-			HighlightArea(ref graphics, highlightArea, fThickness, BrushType.HIGHLIGHT);
+			HighlightArea(ref graphics, highlightArea, MORTAR_THICKNESS, BrushType.HIGHLIGHT);
 		}
 
 		private static void HighlightArea(ref Graphics graphics, RectangleF highlightArea, float fThickness, BrushType iBrushType)
@@ -315,8 +310,8 @@ namespace Utilities
 			int iOutlineM = 2;						// multiplier on outline
 			float fOutline = fThickness * iOutlineM;
 			float fVerticalOutlineThickness = highlightArea.Height + fOutline;
-			SizeF verticalOutlineSize = new SizeF((float)fThickness, fVerticalOutlineThickness);
-			SizeF horizontalOutlineSize = new SizeF(highlightArea.Width, (float)fThickness);
+			SizeF verticalOutlineSize = new SizeF(fThickness, fVerticalOutlineThickness);
+			SizeF horizontalOutlineSize = new SizeF(highlightArea.Width, fThickness);
 			RectangleF outerOutlineLeftSide = new RectangleF(highlightArea.Location, horizontalOutlineSize);
 			RectangleF outerOutlineRightSide = new RectangleF(highlightArea.Location, horizontalOutlineSize);
 			RectangleF outerOutlineTopSide = new RectangleF(highlightArea.Location, verticalOutlineSize);
@@ -353,11 +348,11 @@ namespace Utilities
 			float fDistance = 0;
 			if (pntfStart.Y == pntfEnd.Y)
 			{
-				fDistance = (float)Math.Abs(pntfStart.X - pntfEnd.X);
+				fDistance = Math.Abs(pntfStart.X - pntfEnd.X);
 			}
 			else if (pntfStart.X == pntfEnd.X)
 			{
-				fDistance = (float)Math.Abs(pntfStart.Y - pntfEnd.Y);
+				fDistance = Math.Abs(pntfStart.Y - pntfEnd.Y);
 			}
 
 			return DrawingUtilities.DrawDimension(
@@ -469,7 +464,7 @@ namespace Utilities
 			{
 				strOutput = strDimension;
 			}
-			fntDimension = new Font(fntDimension.FontFamily, (float)fntDimension.Size, GraphicsUnit.Point);
+			fntDimension = new Font(fntDimension.FontFamily, fntDimension.Size, GraphicsUnit.Point);
 			SizeF strSize = graphicsDimensions.MeasureString(strOutput, fntDimension);
 			float fDimensionHeight = strSize.Height;
 			float fDimensionWidth = strSize.Width;
@@ -705,7 +700,7 @@ namespace Utilities
 					iOffsetMultiplier = 1;
 					break;
 			}
-			fntDimension = new Font(fntDimension.FontFamily, (float)fntDimension.Size, GraphicsUnit.Point);
+			fntDimension = new Font(fntDimension.FontFamily, fntDimension.Size, GraphicsUnit.Point);
 			SizeF strSize = graphicsDimensions.MeasureString(strName, fntDimension);
 			float fDimensionHeight = strSize.Height;
 			float fDimensionWidth = strSize.Width;
@@ -953,9 +948,7 @@ namespace Utilities
 		{
 			Font fntUnitDivision = new Font("Courier New", 40, GraphicsUnit.World);
 			Brush brshBrush = new SolidBrush(Color.Black);
-			Pen penPen = new Pen(Color.Black, m_fDimensionThickness);
 			graphicsUnitDivisions.DrawString(strNumber, fntUnitDivision, brshBrush, pntfLocation.X, pntfLocation.Y);
-			penPen.Dispose();
 			fntUnitDivision.Dispose();
 			brshBrush.Dispose();
 		}
@@ -972,8 +965,7 @@ namespace Utilities
 
 		public static Color GetClearColor()
 		{
-			Color clrColor = Color.White;
-			return clrColor;
+			return Color.White;
 		}
 		#endregion
 	}
