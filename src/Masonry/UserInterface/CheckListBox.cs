@@ -255,11 +255,7 @@ namespace Masonry.UserInterface
       {
         ListViewItem selectedItem = listViewHitTestInfo.Item;
 
-        int _iCheckedItemCount = CheckedItemCount;
-        bool _bCheckedStateOfSelectedItem = selectedItem.Checked;
-        int _iStateImageIndex = selectedItem.StateImageIndex;
-
-        if( ( _iCheckedItemCount == 1) && (_bCheckedStateOfSelectedItem == true))
+        if( ( CheckedItemCount == 1) && (selectedItem.Checked == true))
         {
           if( DisableUncheckLast == true)
           {

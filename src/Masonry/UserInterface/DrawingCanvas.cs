@@ -570,11 +570,11 @@ namespace Masonry.UserInterface
                 else
                 {
                     // calculate the factor that multiplies the image when we zoom over the maximum zoom
-                    double fZoomFactor = ((ZoomPercent - MAX_ZOOM_PERCENT) / 100.0) / (MAX_ZOOM_PERCENT / 100.0) + 1.0;
+                    double dZoomFactor = ((ZoomPercent - MAX_ZOOM_PERCENT) / 100.0) / (MAX_ZOOM_PERCENT / 100.0) + 1.0;
                     Rectangle rectDest, rectOriginal;
 
                     // calculate the rectangle that contains the part of the original image that fits onto the client window
-                    rectOriginal = new Rectangle((int)(-fImgX / fZoomFactor), (int)(-fImgY / fZoomFactor), (int)(ClientSize.Width / fZoomFactor), (int)(ClientSize.Height / fZoomFactor));
+                    rectOriginal = new Rectangle((int)(-fImgX / dZoomFactor), (int)(-fImgY / dZoomFactor), (int)(ClientSize.Width / dZoomFactor), (int)(ClientSize.Height / dZoomFactor));
 
                     // the destiny image will fit in the size of the visible client window
                     rectDest = new Rectangle(0, 0, ClientSize.Width, ClientSize.Height);
@@ -619,9 +619,7 @@ namespace Masonry.UserInterface
             if (m_BufferedImage == null)
                 return;
 
-            SolidBrush currentBrush = new SolidBrush(BackColor);
             DrawImage(gr);
-            currentBrush.Dispose();
         }
         #endregion private routines
 
@@ -629,8 +627,7 @@ namespace Masonry.UserInterface
 
         public bool Zoom(int units)
         {
-            int delta = ZOOM_DELTA;
-            int zoomTest = m_iZoomPercent + (delta * units);
+            int zoomTest = m_iZoomPercent + (ZOOM_DELTA * units);
             if (ZoomPercent != zoomTest && IsValidZoom(zoomTest))
             {
                 ZoomPercent = zoomTest;
@@ -752,8 +749,7 @@ namespace Masonry.UserInterface
 
             set
             {
-                int testZoom = value;
-                if (IsValidZoom(testZoom))
+                if (IsValidZoom(value))
                 {
                     m_iZoomPercent = value;
 
