@@ -9,7 +9,7 @@ using Xunit;
 namespace Masonry.Tests
 {
 	/// <summary>
-	/// J7 value entry box, J8 check list.
+	/// The value entry box and the check list.
 	/// </summary>
 	public class ControlTests
 	{

@@ -9,7 +9,7 @@ using Xunit;
 namespace Masonry.Tests
 {
 	/// <summary>
-	/// J9 drawing canvas, J10 printing, J11 drawing helpers.
+	/// The drawing canvas, printing and the drawing helpers.
 	/// </summary>
 	public class DrawingTests
 	{

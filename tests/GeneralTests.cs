@@ -7,7 +7,7 @@ using Xunit;
 namespace Masonry.Tests
 {
 	/// <summary>
-	/// J3 tolerant arithmetic, J4 loads, J5 vectors, J6 enum lists.
+	/// Tolerant arithmetic, loads, vectors and enum lists.
 	/// </summary>
 	public class GeneralTests
 	{

@@ -9,7 +9,7 @@ using Xunit;
 namespace Masonry.Tests
 {
 	/// <summary>
-	/// J1 quantities and units, J2 quantity arithmetic.
+	/// Quantities and units, and their arithmetic.
 	/// </summary>
 	public class QuantityTests
 	{
